@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Xml;
+using System;
+public class AndroidNotification : MonoBehaviour {
+	private List<AndriodPushStruct> TimeList;
+	private List<int> SecondsList;
+	private void Start() 
+	{
+		SecondsList = new List<int>();
+		SimpleNotification.Notification notification = new SimpleNotification.Notification();
+		notification.needVibrate = false; 
+		
+		TimeList = GetTimesConfig("AndroidTimes");
+		if (SecondsList.Count > 0)
+		{
+			SecondsList.Sort();
+			//通过查找拿到数组中的最小数字
+			AndriodPushStruct item = TimeList.Find(o => o.Sds == SecondsList[0]);
+			notification.SetNotification( item.Name,item.Title, item.Text ,  item.Sds);//秒数
+		}
+	}
+
+	public List<AndriodPushStruct> GetTimesConfig(string xml)
+	{
+		Debug.Log("System.DateTime.Now:" + System.DateTime.Now);
+
+		List<AndriodPushStruct> objList = new List<AndriodPushStruct>();
+		TextAsset txtConfig = new TextAsset();
+		txtConfig = (TextAsset)Resources.Load("XML/" + xml, typeof(TextAsset));
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.LoadXml(txtConfig.text);
+		XmlNode xmlNode = xmlDoc.DocumentElement;
+		foreach (XmlElement xmlEle in xmlNode)
+		{
+			AndriodPushStruct obj = new AndriodPushStruct();
+			obj.Name = xmlEle.Attributes["name"].Value;
+			obj.Title = xmlEle.Attributes["text"].Value;
+			obj.Text = xmlEle.Attributes["text"].Value;
+			DateTime begin = System.DateTime.Now;
+			
+			string timeinfo = xmlEle.Attributes["time"].Value;
+			DateTime end = Convert.ToDateTime(timeinfo);
+			TimeSpan span = end.Subtract(begin);
+			
+			int seconds = span.Days * 86400 + span.Hours * 3600 + span.Minutes * 60 + span.Seconds;
+			Debug.Log("秒数：" + seconds);
+			if(seconds > 0)
+			{
+				obj.Sds = seconds;//设置了推送时间
+				objList.Add(obj);
+				SecondsList.Add(seconds);
+			}
+		}
+		return objList;
+	}
+
+	public class AndriodPushStruct
+	{
+		public string Name;
+		public string Title;
+		public string Text;
+		public int Sds;
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CamFocus : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		bool  focusModeSet = CameraDevice.Instance.SetFocusMode (
+							CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
+	}
+}
