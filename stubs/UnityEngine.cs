@@ -137,7 +137,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null)
 		{
-			if (!components.ToList().Aggregate(false, (found, c) => Engine.Call(c, methodName, value) | found))
+			bool found = false;
+			foreach (Component c in components.ToList())
+				found |= Engine.Call(c, methodName, value);
+			if (!found)
 				Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 	}
