@@ -74,17 +74,11 @@ namespace UnityEngine
 
 		static void Step(Routine r)
 		{
-			try
+			bool more = false;
+			try { more = r.e.MoveNext(); }
+			catch (Exception e) { Report(e); }
+			if (!more)
 			{
-				if (!r.e.MoveNext())
-				{
-					routines.Remove(r);
-					return;
-				}
-			}
-			catch (Exception e)
-			{
-				Report(e);
 				routines.Remove(r);
 				return;
 			}
