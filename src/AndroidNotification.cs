@@ -35,7 +35,7 @@ public class AndroidNotification : MonoBehaviour {
 		{
 			AndriodPushStruct obj = new AndriodPushStruct();
 			obj.Name = xmlEle.Attributes["name"].Value;
-			obj.Title = xmlEle.Attributes["text"].Value;
+			obj.Title = xmlEle.Attributes["title"].Value;
 			obj.Text = xmlEle.Attributes["text"].Value;
 			DateTime begin = System.DateTime.Now;
 			

@@ -262,7 +262,10 @@ public class AppShare : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             //android
-			string path = Path.Combine (Path.Combine ("/storage/sdcard0", "Pictures"), "share.png");
+			AndroidJavaClass environment = new AndroidJavaClass("android.os.Environment");
+			string pictures = environment.CallStatic<AndroidJavaObject>("getExternalStoragePublicDirectory", environment.GetStatic<string>("DIRECTORY_PICTURES")).Call<string>("getAbsolutePath");
+			Directory.CreateDirectory(pictures);
+			string path = Path.Combine (pictures, screenshotFilename);
 			Debug.Log("path:"+path);
 			WWW www = new WWW("file://" + imgPath);
 			Debug.Log("imgPath:"+imgPath);

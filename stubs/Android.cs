@@ -1,4 +1,4 @@
-// A stand-in for the phone's Java side, reached through AndroidJavaClass: the Unity player and the app-check plugin.
+// A stand-in for the phone's Java side, reached through AndroidJavaClass: the Unity player, the app-check plugin and shared storage.
 using System.Linq;
 using UnityEngine;
 
@@ -30,5 +30,29 @@ namespace com.niel.appInstalledCheck
 			Debug.Log("Android: " + packageName + " installed: " + result);
 			com.unity3d.player.UnityPlayer.UnitySendMessage(handler, "WeChatAppCheckResult", result);
 		}
+	}
+}
+
+namespace android.os
+{
+	// The stand-in phone's shared storage is a folder under temp.
+	public class Environment
+	{
+		public static string DIRECTORY_PICTURES = "Pictures";
+
+		public static java.io.File getExternalStoragePublicDirectory(string type)
+		{
+			return new java.io.File(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sdcard", type));
+		}
+	}
+}
+
+namespace java.io
+{
+	public class File
+	{
+		string path;
+		public File(string path) { this.path = path; }
+		public string getAbsolutePath() { return path; }
 	}
 }

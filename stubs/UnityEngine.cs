@@ -381,6 +381,19 @@ namespace UnityEngine
 		internal object instance;
 		internal AndroidJavaObject(object instance) { this.instance = instance; }
 		public void Dispose() { }
+
+		public T Call<T>(string methodName, params object[] args) { return Result<T>(Invoke(instance.GetType(), instance, methodName, args)); }
+
+		internal static object Invoke(Type type, object target, string methodName, object[] args)
+		{
+			return type.GetMethod(methodName).Invoke(target, args.Select(a => a is AndroidJavaObject j ? j.instance : a).ToArray());
+		}
+
+		// As JNI does: an object comes back wrapped, a string or number as it is.
+		internal static T Result<T>(object value)
+		{
+			return (T)(typeof(T) == typeof(AndroidJavaObject) ? new AndroidJavaObject(value) : value);
+		}
 	}
 
 	// Reaches the stand-in class whose full C# name is the Java class's name, as JNI would.
@@ -393,15 +406,10 @@ namespace UnityEngine
 			type = typeof(AndroidJavaClass).Assembly.GetType(className, true);
 		}
 
-		public void CallStatic(string methodName, params object[] args)
-		{
-			type.GetMethod(methodName).Invoke(null, args.Select(a => a is AndroidJavaObject j ? j.instance : a).ToArray());
-		}
+		public void CallStatic(string methodName, params object[] args) { Invoke(type, null, methodName, args); }
 
-		public T GetStatic<T>(string fieldName)
-		{
-			object value = type.GetField(fieldName).GetValue(null);
-			return (T)(typeof(T) == typeof(AndroidJavaObject) ? new AndroidJavaObject(value) : value);
-		}
+		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Invoke(type, null, methodName, args)); }
+
+		public T GetStatic<T>(string fieldName) { return Result<T>(type.GetField(fieldName).GetValue(null)); }
 	}
 }

@@ -37,7 +37,7 @@ public class JobTests
 		string folder = Directory.CreateTempSubdirectory().FullName, shipped = Resources.folder;
 		Directory.CreateDirectory(Path.Combine(folder, "XML"));
 		File.WriteAllText(Path.Combine(folder, "XML", "AndroidTimes.xml"), "<times>" + string.Concat(secondsFromNow.Select(s =>
-			"<push name='in" + s + "' text='Photo' time='" + DateTime.Now.AddSeconds(s).ToString("yyyy-MM-dd HH:mm:ss") + "'/>")) + "</times>");
+			"<push name='in" + s + "' title='Hi' text='Photo' time='" + DateTime.Now.AddSeconds(s).ToString("yyyy-MM-dd HH:mm:ss") + "'/>")) + "</times>");
 		Resources.folder = folder;
 		try { Load(); }
 		finally { Resources.folder = shipped; }
@@ -108,16 +108,20 @@ public class JobTests
 	}
 
 	[Fact]
-	public void SaveCopiesPhotoIntoPictures()
+	public void SaveCopiesEachPhotoIntoPictures()
 	{
-		Directory.CreateDirectory("/storage/sdcard0/Pictures");
-		File.Delete("/storage/sdcard0/Pictures/share.png");
 		Load();
-		Program.Play("click TakeScreenShot");
-		Program.Play("click SaveImageToGally");
-		Program.Play("wait 0.5");
-		Assert.Equal(File.ReadAllBytes(AppShare.imgPath), File.ReadAllBytes("/storage/sdcard0/Pictures/share.png"));
-		Assert.Contains("Gallery: told of /storage/sdcard0/Pictures/share.png", Lines());
+		string[] saved = new string[2];
+		for (int i = 0; i < 2; i++)
+		{
+			Program.Play("click TakeScreenShot");
+			Program.Play("wait 1");
+			Program.Play("click SaveImageToGally");
+			Program.Play("wait 0.5");
+			saved[i] = Lines().Single(l => l.StartsWith("Gallery: told of ")).Substring(17);
+			Assert.Equal(File.ReadAllBytes(AppShare.imgPath), File.ReadAllBytes(saved[i]));
+		}
+		Assert.NotEqual(saved[0], saved[1]);
 		Assert.True(Share.SaveTips.enabled);
 	}
 
