@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System;
 public class AndroidNotification : MonoBehaviour {
-	private List<AndriodPushStruct> TimeList;
+	private List<AndroidPushStruct> TimeList;
 	private List<int> SecondsList;
 	private void Start() 
 	{
@@ -16,16 +16,16 @@ public class AndroidNotification : MonoBehaviour {
 		{
 			SecondsList.Sort();
 			//通过查找拿到数组中的最小数字
-			AndriodPushStruct item = TimeList.Find(o => o.Sds == SecondsList[0]);
-			notification.SetNotification( item.Name,item.Title, item.Text ,  item.Sds);//秒数
+			AndroidPushStruct item = TimeList.Find(o => o.Seconds == SecondsList[0]);
+			notification.SetNotification( item.Name,item.Title, item.Text ,  item.Seconds);//秒数
 		}
 	}
 
-	public List<AndriodPushStruct> GetTimesConfig(string xml)
+	public List<AndroidPushStruct> GetTimesConfig(string xml)
 	{
 		Debug.Log("System.DateTime.Now:" + System.DateTime.Now);
 
-		List<AndriodPushStruct> objList = new List<AndriodPushStruct>();
+		List<AndroidPushStruct> objList = new List<AndroidPushStruct>();
 		TextAsset txtConfig = new TextAsset();
 		txtConfig = (TextAsset)Resources.Load("XML/" + xml, typeof(TextAsset));
 		XmlDocument xmlDoc = new XmlDocument();
@@ -33,7 +33,7 @@ public class AndroidNotification : MonoBehaviour {
 		XmlNode xmlNode = xmlDoc.DocumentElement;
 		foreach (XmlElement xmlEle in xmlNode)
 		{
-			AndriodPushStruct obj = new AndriodPushStruct();
+			AndroidPushStruct obj = new AndroidPushStruct();
 			obj.Name = xmlEle.Attributes["name"].Value;
 			obj.Title = xmlEle.Attributes["title"].Value;
 			obj.Text = xmlEle.Attributes["text"].Value;
@@ -47,7 +47,7 @@ public class AndroidNotification : MonoBehaviour {
 			Debug.Log("秒数：" + seconds);
 			if(seconds > 0)
 			{
-				obj.Sds = seconds;//设置了推送时间
+				obj.Seconds = seconds;//设置了推送时间
 				objList.Add(obj);
 				SecondsList.Add(seconds);
 			}
@@ -55,11 +55,11 @@ public class AndroidNotification : MonoBehaviour {
 		return objList;
 	}
 
-	public class AndriodPushStruct
+	public class AndroidPushStruct
 	{
 		public string Name;
 		public string Title;
 		public string Text;
-		public int Sds;
+		public int Seconds;
 	}
 }
