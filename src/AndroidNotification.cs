@@ -26,8 +26,7 @@ public class AndroidNotification : MonoBehaviour {
 		Debug.Log("System.DateTime.Now:" + System.DateTime.Now);
 
 		List<AndroidPushStruct> objList = new List<AndroidPushStruct>();
-		TextAsset txtConfig = new TextAsset();
-		txtConfig = (TextAsset)Resources.Load("XML/" + xml, typeof(TextAsset));
+		TextAsset txtConfig = (TextAsset)Resources.Load("XML/" + xml, typeof(TextAsset));
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.LoadXml(txtConfig.text);
 		XmlNode xmlNode = xmlDoc.DocumentElement;

@@ -68,8 +68,7 @@ public class AppShare : MonoBehaviour
         content["siteUrl"] = "http://game.example";
         content["site"] = "《不良人》AR";
         content["musicUrl"] = "http://mp3.mwap8.com/destdir/Music/2009/20090601/ZuiXuanMinZuFeng20090601119.mp3";
-        ShareResultEvent result = new ShareResultEvent(ShareResultHandler); ;
-		ShareSDK.shareContent (PlatformType.SinaWeibo, content, result);
+		ShareSDK.shareContent (PlatformType.SinaWeibo, content, ShareResultHandler);
 
     }
     //微信朋友
@@ -87,8 +86,7 @@ public class AppShare : MonoBehaviour
         content["siteUrl"] = "http://game.example";
         content["site"] = "ShareSDK";
         content["musicUrl"] = "http://mp3.mwap8.com/destdir/Music/2009/20090601/ZuiXuanMinZuFeng20090601119.mp3";
-        ShareResultEvent result = new ShareResultEvent(ShareResultHandler); ;
-		ShareSDK.shareContent (PlatformType.WeChat, content, result);
+		ShareSDK.shareContent (PlatformType.WeChat, content, ShareResultHandler);
     }
     //微信朋友圈
     public void WeChatFriendsShareCycle()
@@ -105,8 +103,7 @@ public class AppShare : MonoBehaviour
         content["siteUrl"] = "http://game.example";
         content["site"] = "ShareSDK";
         content["musicUrl"] = "http://mp3.mwap8.com/destdir/Music/2009/20090601/ZuiXuanMinZuFeng20090601119.mp3";
-        ShareResultEvent result = new ShareResultEvent(ShareResultHandler); ;
-		ShareSDK.shareContent (PlatformType.WeChatMoments, content, result);
+		ShareSDK.shareContent (PlatformType.WeChatMoments, content, ShareResultHandler);
     }
 
 	 #region About Result
@@ -255,7 +252,7 @@ public class AppShare : MonoBehaviour
     {
         GameObject go = new GameObject();
         go.name = "Screenshot";
-        ScreenshotManager instance = go.AddComponent<ScreenshotManager>();
+        go.AddComponent<ScreenshotManager>();
 
         yield return new WaitForEndOfFrame();
       

@@ -8,7 +8,7 @@ public class CamFocus : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool  focusModeSet = CameraDevice.Instance.SetFocusMode (
+		CameraDevice.Instance.SetFocusMode (
 							CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO);
 	}
 }
