@@ -22,10 +22,10 @@ public class AppCheck : MonoBehaviour {
             mBtJavaClass = new AndroidJavaClass("com.niel.appInstalledCheck.MainActivity");
             using (AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer"))//这里类似与jni c0中找java类。
             {
-                using (AndroidJavaObject testclass = jc.GetStatic<AndroidJavaObject>("currentActivity"))//获取unity的上下文实例。
+                using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))//获取unity的上下文实例。
                 {
-                    //调用其内部方法，onCreate是java类中定义的方法，testclass和handlename是传入的参数。
-                    mBtJavaClass.CallStatic("onCreate", testclass,handlename);//初始化
+                    //调用其内部方法，onCreate是java类中定义的方法，currentActivity和handlename是传入的参数。
+                    mBtJavaClass.CallStatic("onCreate", currentActivity,handlename);//初始化
                 }
             }
     }
