@@ -7,11 +7,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test loads the example's scene and plays events as a user would; stand-ins tell what they did on standard output.
-public class JobTests
+public class SceneTests
 {
 	StringWriter output = new StringWriter();
 
-	public JobTests() { Console.SetOut(output); }
+	public SceneTests() { Console.SetOut(output); }
 
 	string[] Lines()
 	{
